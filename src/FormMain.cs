@@ -1060,7 +1060,7 @@ namespace TORVETRO.Pochitter {
 				} while(result == DialogResult.Retry);
 
 				toolStripMenuItemAutoLogin.Checked = form1.AutoLogin;
-				if (form1.ModeResult == FormLogin.EnumModeResult.Negotiate) {
+				if (form1.ModeResult == FormLogin.EnumModeResult.NewAuth) {
 					FormAuthorize formaz = new FormAuthorize();
 					result = formaz.ShowDialog();
 				} else if (form1.ModeResult == FormLogin.EnumModeResult.SelectUser) {

@@ -235,7 +235,7 @@ namespace TORVETRO.Pochitter
 				{
 					this.authToken = qs[OAuthTokenKey];
 					//ブラウザで開いて、ユーザーに認証させる
-					url = OAuthTwitter.ConstUrlAuthorize + "?oauth_token=" + this.authToken;
+					url = OAuthTwitter.ConstUrlAuthorize.Replace(ConstUrlDomain, Properties.Settings.Default.ServiceUrl) + "?oauth_token=" + this.authToken;
 				}
 			}
 			//一応返すがあんま需要はなさげ
@@ -347,6 +347,9 @@ namespace TORVETRO.Pochitter
 			string timeStamp = "";
 			string nonce = "";
 			string res = "";
+			// The service's address comes from the ServiceUrl setting, so the signature covers the
+			// address really called.
+			url = url.Replace(ConstUrlDomain, Properties.Settings.Default.ServiceUrl);
 
 			//使用者認証のうちPOSTの時は、URLで送る
 			if (method == EnumMethod.POST)

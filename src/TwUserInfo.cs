@@ -27,6 +27,7 @@ namespace TORVETRO.Pochitter
         public string Lang = "";
         public string LatestTweet = "";
         public string LatestTweetCrient = "";
+        [System.Xml.Serialization.XmlIgnore]
         public ListViewItem ListViewItem = null;
         public bool Favorite = false;
         /// <summary>

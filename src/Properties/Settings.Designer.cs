@@ -14,5 +14,15 @@ namespace TORVETRO.Pochitter.Properties
 				return defaultInstance;
 			}
 		}
+
+		[global::System.Configuration.ApplicationScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("https://api.twitter.com")]
+		public string ServiceUrl
+		{
+			get
+			{
+				return ((string)(this["ServiceUrl"]));
+			}
+		}
 	}
 }
