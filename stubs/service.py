@@ -9,7 +9,6 @@ must carry a valid HMAC-SHA1 signature (RFC 5849) from the program's consumer ke
     python3 stubs/service.py PORT
 """
 import base64, hashlib, hmac, json, os, random, secrets, sys, threading, time
-from email.utils import formatdate
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import parse_qsl, quote, urlsplit
 
@@ -178,7 +177,7 @@ class Handler(BaseHTTPRequestHandler):
             text = p.get("status", "")
             if not text or len(text) > 140:
                 return self.error(403, "Status is empty or over 140 characters")
-            status = {"text": text, "source": "Pochitter!", "created_at": formatdate(usegmt=True)}
+            status = {"text": text, "source": "Pochitter!", "created_at": time.strftime("%a %b %d %H:%M:%S +0000 %Y", time.gmtime())}
             statuses[viewer].append(status)
             return self.send(200, dict(status, user=user_json(viewer, viewer, host)))
         if resource == "/statuses/user_timeline" and len(parts) == 3 and parts[2] in users:
