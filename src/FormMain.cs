@@ -1642,7 +1642,7 @@ namespace TORVETRO.Pochitter {
 		}
 
 		public void OpenBrowserSub(string url) {
-			System.Diagnostics.Process.Start(url);
+			FileUtility.OpenByDefaultBrowser(url);
 		}
 
 		private delegate void SendStringDelegate(string msg);

@@ -54,7 +54,7 @@ def user_json(name, viewer, host):
 class Handler(BaseHTTPRequestHandler):
     def send(self, code, body, ctype="application/json; charset=utf-8"):
         if not isinstance(body, bytes):
-            body = (body if isinstance(body, str) else json.dumps(body)).encode("utf-8")
+            body = (body if isinstance(body, str) else json.dumps(body, ensure_ascii=False)).encode("utf-8")
         self.send_response(code)
         self.send_header("Content-Type", ctype)
         self.send_header("Content-Length", str(len(body)))
@@ -148,7 +148,7 @@ class Handler(BaseHTTPRequestHandler):
         if resource == "/account/verify_credentials":
             return self.send(200, user_json(viewer, viewer, host))
         if resource in ("/friends/ids", "/followers/ids"):
-            name = p.get("screen_name") or viewer
+            name = p.get("screen_name", viewer)
             if name not in users:
                 return self.error(404, "Sorry, that page does not exist")
             if family == "friends":
