@@ -90,7 +90,7 @@ namespace TORVETRO.Pochitter
 					object[] users = (dic != null) ? new object[] { dic } : (object[])obj;
 					foreach (Dictionary<string, object> user in users)
 					{
-						ReadUser(user, GetUserInfo(Convert.ToString(user["id_str"])));
+						ReadUser(user, GetUserInfo(Convert.ToString(Get(user, "id_str"))));
 					}
 				}
 			}
@@ -108,45 +108,40 @@ namespace TORVETRO.Pochitter
 			return info;
 		}
 
-		private static string GetString(Dictionary<string, object> dic, string key)
+		/// <summary>
+		/// JSONの値（ない時はnull。Convertはnullを空文字、0、falseにする）
+		/// </summary>
+		private static object Get(Dictionary<string, object> dic, string key)
 		{
 			object value;
 			dic.TryGetValue(key, out value);
-			return (value == null) ? "" : Convert.ToString(value);
-		}
-
-		private static int GetInt(Dictionary<string, object> dic, string key)
-		{
-			object value;
-			dic.TryGetValue(key, out value);
-			return (value == null) ? 0 : Convert.ToInt32(value);
+			return value;
 		}
 
 		private static void ReadUser(Dictionary<string, object> user, TwUserInfo info)
 		{
-			info.Id = GetString(user, "id_str");
-			info.ScreenName = GetString(user, "screen_name");
-			info.Username = GetString(user, "name");
-			info.Location = GetString(user, "location");
-			info.Description = GetString(user, "description");
-			info.ImageUrl = GetString(user, "profile_image_url");
-			info.Url = GetString(user, "url");
-			info.Lang = GetString(user, "lang");
-			info.Protected = GetString(user, "protected") == "True";
-			info.Verified = GetString(user, "verified") == "True";
-			info.NumFollowers = GetInt(user, "followers_count");
-			info.NumFollwing = GetInt(user, "friends_count");
-			info.NumFavorites = GetInt(user, "favourites_count");
-			info.StatusCount = GetInt(user, "statuses_count");
-			info.UtcOfs = GetInt(user, "utc_offset");
-			info.SetDateString(GetString(user, "created_at"));
-			object status;
-			if (user.TryGetValue("status", out status) && status != null)
+			info.Id = Convert.ToString(Get(user, "id_str"));
+			info.ScreenName = Convert.ToString(Get(user, "screen_name"));
+			info.Username = Convert.ToString(Get(user, "name"));
+			info.Location = Convert.ToString(Get(user, "location"));
+			info.Description = Convert.ToString(Get(user, "description"));
+			info.ImageUrl = Convert.ToString(Get(user, "profile_image_url"));
+			info.Url = Convert.ToString(Get(user, "url"));
+			info.Lang = Convert.ToString(Get(user, "lang"));
+			info.Protected = Convert.ToBoolean(Get(user, "protected"));
+			info.Verified = Convert.ToBoolean(Get(user, "verified"));
+			info.NumFollowers = Convert.ToInt32(Get(user, "followers_count"));
+			info.NumFollwing = Convert.ToInt32(Get(user, "friends_count"));
+			info.NumFavorites = Convert.ToInt32(Get(user, "favourites_count"));
+			info.StatusCount = Convert.ToInt32(Get(user, "statuses_count"));
+			info.UtcOfs = Convert.ToInt32(Get(user, "utc_offset"));
+			info.SetDateString(Convert.ToString(Get(user, "created_at")));
+			Dictionary<string, object> status = Get(user, "status") as Dictionary<string, object>;
+			if (status != null)
 			{
-				Dictionary<string, object> latest = (Dictionary<string, object>)status;
-				info.LatestTweet = GetString(latest, "text");
-				info.LatestTweetCrient = GetString(latest, "source");
-				info.SetDateStringLatestTweet(GetString(latest, "created_at"));
+				info.LatestTweet = Convert.ToString(Get(status, "text"));
+				info.LatestTweetCrient = Convert.ToString(Get(status, "source"));
+				info.SetDateStringLatestTweet(Convert.ToString(Get(status, "created_at")));
 			}
 		}
 
