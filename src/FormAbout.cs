@@ -1,7 +1,6 @@
 /*
  * The About box: product name, version and copyright of this file.
  */
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 

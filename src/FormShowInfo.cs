@@ -1,7 +1,6 @@
 /*
  * A modal box that shows Message in a read-only multi-line text box; the caller sets the title.
  */
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
