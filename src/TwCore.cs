@@ -209,20 +209,13 @@ namespace TORVETRO.Pochitter
 				try
 				{
 					TwInfoTable.Clear();
-					long cursor = -1;
-					do
-					{
-						AddFollowXmlText(twitter.TwitterGetUserIDs(OAuthTwitter.EnumInfoType.GetFriends, screenName, cursor), EnumType.FriendGetIDs, out cursor);
-					} while (cursor != 0);
-					cursor = -1;
-					do
-					{
-						AddFollowXmlText(twitter.TwitterGetUserIDs(OAuthTwitter.EnumInfoType.GetFollowers, screenName, cursor), EnumType.FollowerGetIDs, out cursor);
-					} while (cursor != 0);
+					AddUserIDs(OAuthTwitter.EnumInfoType.GetFriends, EnumType.FriendGetIDs, screenName);
+					AddUserIDs(OAuthTwitter.EnumInfoType.GetFollowers, EnumType.FollowerGetIDs, screenName);
 					if (TwInfoTable.Count > 0)
 					{
 						string[] ids = new string[TwInfoTable.Count];
 						TwInfoTable.Keys.CopyTo(ids, 0);
+						long cursor;
 						AddFollowXmlText(twitter.TwitterGetUsersStatus(OAuthTwitter.EnumInfoType.GetFriends, String.Join(",", ids)), EnumType.UsersLookup, out cursor);
 					}
 				}
@@ -238,6 +231,18 @@ namespace TORVETRO.Pochitter
 					LoadEnd(this, args);
 				}
 			}).Start();
+		}
+
+		/// <summary>
+		/// ID一覧を最後のページまで読み込む
+		/// </summary>
+		private void AddUserIDs(OAuthTwitter.EnumInfoType infoType, EnumType type, string screenName)
+		{
+			long cursor = -1;
+			do
+			{
+				AddFollowXmlText(twitter.TwitterGetUserIDs(infoType, screenName, cursor), type, out cursor);
+			} while (cursor != 0);
 		}
 
 		private string FollowInfoFileName
