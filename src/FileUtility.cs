@@ -60,11 +60,10 @@ namespace TORVETRO.Pochitter
 			}
 			try
 			{
-				// Write access is probed by creating and deleting test.tmp under filePath. For the
-				// parameterless overload filePath equals appDir, so the probe is appDir\test.tmp.
-				// Any exception here, not only access denied, moves the result to the per-user
-				// folder.
-				string dummy_path = Path.Combine(filePath, "test.tmp");
+				// Write access is probed by creating and deleting test.tmp in appDir, whatever the
+				// file name. Any exception here, not only access denied, moves the result to the
+				// per-user folder.
+				string dummy_path = Path.Combine(appDir, "test.tmp");
 				using (StreamWriter sw = new StreamWriter(dummy_path))
 				{
 					sw.Write(0);
@@ -152,6 +151,7 @@ namespace TORVETRO.Pochitter
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 
 			Uri uri = new Uri(baseUri, fileRelativePath);
@@ -179,12 +179,12 @@ namespace TORVETRO.Pochitter
 				{
 					continue;
 				}
-				// An invalid character passes when it is absent (-1) or at index 0. A ':' also
-				// passes at index 1, so a drive such as c: is accepted. Anywhere else the string
-				// fails. Example: c:\a\b.txt is valid, while a\b:c fails on ':' at index 3.
+				// An invalid character passes only when it is absent (-1). A single ':' also passes
+				// at index 1, so a drive such as c: is accepted. Anywhere else the string fails.
+				// Example: c:\a\b.txt is valid, while a\b:c fails on ':' at index 3.
 				int pos = fpath.IndexOf(invalidChar);
 				//先頭はドライブ指定で「c:」等もあり得るため、「:」のみドライブ指定として許可する
-				if (pos <= 0 || (pos == 1 && invalidChar == ':'))
+				if (pos < 0 || (pos == 1 && invalidChar == ':' && fpath.IndexOf(invalidChar, 2) < 0))
 				{
 				}
 				else
@@ -456,9 +456,11 @@ namespace TORVETRO.Pochitter
 				// subkey holds the quoted executable followed by a quoted %1, so paths with spaces
 				// reach the program as one argument.
 				commandKey.SetValue("", commandValueString);
-				commandKey = commandKey.CreateSubKey("command");
+				commandKey.Close();
+				commandKey = classKey.CreateSubKey("shell\\" + verbString + "\\command");
 				commandKey.SetValue("", commandValue);
 				commandKey.Close();
+				classKey.Close();
 			}
 			catch (Exception)
 			{
@@ -625,12 +627,17 @@ namespace TORVETRO.Pochitter
 				//ビルドしたクラスインタフェースが動作環境より新しかったらチェックNG
 				for (int i = 0; i < builtClrs.Length; ++i)
 				{
-					// Each built part is compared with the runtime part at the same position, and
-					// any built part larger than the runtime's gives false. Example: built
-					// 4.0.30319 on runtime 2.0.50727 fails at the first part.
+					// The parts are compared in order as one version: the first part that differs
+					// decides, and a built part larger than the runtime's gives false. Example: built
+					// 4.0.30319 on runtime 2.0.50727 fails at the first part, while built 2.0.50727
+					// on runtime 4.0.30319 passes.
 					if (builtClre[i] > runtimeClre[i])
 					{
 						return false;
+					}
+					if (builtClre[i] < runtimeClre[i])
+					{
+						break;
 					}
 				}
 			}

@@ -95,7 +95,11 @@ namespace TORVETRO.Pochitter
                         if (File.Exists(check1)) File.Delete(check1);
                         if (File.Exists(check2)) File.Delete(check2);
                     }
-                    catch (Exception) { }
+                    catch (Exception ex)
+                    {
+                        FormMessageBox.Show(this, ex.Message, "Error",
+                            MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    }
 
                     this.DialogResult = DialogResult.Retry;
                     this.Close();

@@ -927,7 +927,7 @@ namespace TORVETRO.Pochitter {
 				System.Drawing.Rectangle rect = e.ClipRectangle;
 				using (System.Drawing.SolidBrush brush = new	 SolidBrush(baseColor)) {
 					g.FillRectangle(brush, rect.X + 1, rect.Y,	 rect.Width - 3, rect.Height - 1);
-					g.FillRectangle(brush, rect.Y, rect.Y + 1, rect.Width - 1, rect.Height - 3);
+					g.FillRectangle(brush, rect.X, rect.Y + 1, rect.Width - 1, rect.Height - 3);
 				}
 			}
 		}
@@ -948,7 +948,7 @@ namespace TORVETRO.Pochitter {
 				System.Drawing.Rectangle rect = e.ClipRectangle;
 				using (System.Drawing.SolidBrush brush = new	 SolidBrush(baseColor)) {
 					g.FillRectangle(brush, rect.X + 1, rect.Y,	 rect.Width - 3, rect.Height - 1);
-					g.FillRectangle(brush, rect.Y, rect.Y + 1, rect.Width - 1, rect.Height - 3);
+					g.FillRectangle(brush, rect.X, rect.Y + 1, rect.Width - 1, rect.Height - 3);
 				}
 			}
 		}
@@ -1532,6 +1532,7 @@ namespace TORVETRO.Pochitter {
 						result = twCore.PostMessage(form.TextMessage);
 					}
 				} catch (Exception) {
+					result = false;
 				} finally {
 					this.Cursor = Cursors.Default;
 					if (!result) {
@@ -1670,16 +1671,19 @@ namespace TORVETRO.Pochitter {
 			mutex.WaitOne();
 			try {
 				this.iconLoading = true;
-				WebClient wc2 = new	 WebClient();
+				using (WebClient wc2 = new	 WebClient())
 				using (System.IO.Stream sm2 = wc2.OpenRead(url)) {
 					System.Drawing.Bitmap bitmap2 = new	 System.Drawing.Bitmap(sm2);
 					sm2.Close();
 					
-					// 表示する直前にチェックしてユーザリストを表示しない
-					if (this.cancelReq == 0)
-						pictureBoxIcon.Image = bitmap2;
-					else
-						cancelReq--;
+					// 表示する直前にチェックしてユーザリストを表示しない（判定と表示はUIスレッドで）
+					this.Invoke(new MethodInvoker(delegate() {
+						if (this.cancelReq == 0)
+							pictureBoxIcon.Image = bitmap2;
+						else
+							cancelReq--;
+						this.iconLoading = false;
+					}));
 				}
 			} catch (Exception) {
 				// 接続中断
@@ -1711,6 +1715,8 @@ namespace TORVETRO.Pochitter {
 							wc.OpenReadCompleted +=
 								new System.Net.OpenReadCompletedEventHandler(wc_OpenReadCompleted);
 							wc.OpenReadAsync(new Uri(fileName));
+						} else {
+							lvis.Remove(lvi);
 						}
 					} else {
 						throw new Exception("Tag error");
@@ -1731,10 +1737,10 @@ namespace TORVETRO.Pochitter {
 						} catch (System.Exception) {
 							// ファイルの破壊などが考えられるので
 						}
-						wc.Dispose();
-						wc = null;
-						lvis.Remove(lvi);
 					}
+					wc.Dispose();
+					wc = null;
+					lvis.Remove(lvi);
 					this.loadStat = EnumIconLoadStat.Ready;
 				}
 			} catch (System.Exception) {
@@ -1746,7 +1752,9 @@ namespace TORVETRO.Pochitter {
 					wc.Dispose();
 					wc = null;
 				}
+				lvis.Remove(lvi);
 				this.loadStat = EnumIconLoadStat.Ready;
+				timerIconLoad.Enabled = true;
 				return;
 			}
 			timerIconLoad.Enabled = true;
@@ -1767,7 +1775,7 @@ namespace TORVETRO.Pochitter {
 				stream = e.Result;
 				this.loadStat = EnumIconLoadStat.LoadEnd;
 			} else {
-				this.loadStat = EnumIconLoadStat.Ready;
+				this.loadStat = EnumIconLoadStat.LoadEnd;
 				stream = null;
 			}
 		}

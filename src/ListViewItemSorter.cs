@@ -137,13 +137,13 @@ namespace TORVETRO.Pochitter
                     if (!int.TryParse(valA.Replace(",", ""), out ia)) ia = int.MaxValue;
                     int ib;
                     if (!int.TryParse(valB.Replace(",", ""), out ib)) ib = int.MaxValue;
-                    result = ia - ib;
+                    result = ia.CompareTo(ib);
                     break;
                 case EnumComparerMode.Integer64:
                     long la;
-                    if (!long.TryParse(valA.Replace(",", ""), out la)) la = int.MaxValue;
+                    if (!long.TryParse(valA.Replace(",", ""), out la)) la = long.MaxValue;
                     long lb;
-                    if (!long.TryParse(valB.Replace(",", ""), out lb)) lb = int.MaxValue;
+                    if (!long.TryParse(valB.Replace(",", ""), out lb)) lb = long.MaxValue;
                     if (la == lb) result = 0;
                     else if (la > lb) result = 1;
                     else result = -1;
@@ -152,7 +152,11 @@ namespace TORVETRO.Pochitter
                     result = FloatCompare(valA, valB);
                     break;
                 case EnumComparerMode.DateTime:
-                    result = DateTime.Compare(DateTime.Parse(valA), DateTime.Parse(valB));
+                    DateTime da;
+                    if (!DateTime.TryParse(valA, out da)) da = DateTime.MaxValue;
+                    DateTime db;
+                    if (!DateTime.TryParse(valB, out db)) db = DateTime.MaxValue;
+                    result = DateTime.Compare(da, db);
                     break;
             }
 

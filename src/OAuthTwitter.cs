@@ -1,12 +1,13 @@
 /*
  * Signs and sends requests to the service's REST and streaming API with OAuth 1.0, using OAuthBase
  * for the nonce, timestamp, signature and encoding. Authorization runs in a fixed order.
- * TwitterGetAuthorizationUrl stores a request token in authToken and returns the page where the
- * user obtains a PIN, then TwitterGetToken trades authToken and the PIN for the access token and
- * secret. Those fields, plus verifier, feed every later signature. Each API method builds a URL
- * and calls RequestHttpOAuth, which retries RequestHttpOAuthSub. That method signs the request,
- * places the parameters and hands the request to RequestHttp, which returns the body or, for
- * stream URLs, keeps an open reader in TwitterStream.
+ * TwitterGetAuthorizationUrl stores a request token and its secret in authToken and
+ * authTokenSecret and returns the page where the user obtains a PIN, then TwitterGetToken trades
+ * them and the PIN for the access token and secret. Those fields, plus verifier, feed every later
+ * signature. Each API method builds a URL and calls RequestHttpOAuth, which retries
+ * RequestHttpOAuthSub. That method signs the request, places the parameters and hands the request
+ * to RequestHttp, which returns the body or, for stream hosts, keeps an open reader in
+ * TwitterStream.
  */
 using System;
 using System.Text;
@@ -130,6 +131,10 @@ namespace TORVETRO.Pochitter
 		/// </summary>
 		private string authToken;
 		/// <summary>
+		/// リクエストトークンシークレット（アクセストークン要求の署名に使う）
+		/// </summary>
+		private string authTokenSecret = "";
+		/// <summary>
 		/// 2回目以降認証後に生成されるPIN（パスワード）
 		/// 指定したアカウントの所有権確認を受けた時にURLに表示される oauth_verifier
 		/// </summary>
@@ -234,6 +239,7 @@ namespace TORVETRO.Pochitter
 				if (qs[OAuthTokenKey] != null)
 				{
 					this.authToken = qs[OAuthTokenKey];
+					this.authTokenSecret = qs[OAuthTokenSecretKey];
 					//ブラウザで開いて、ユーザーに認証させる
 					url = OAuthTwitter.ConstUrlAuthorize.Replace(ConstUrlDomain, Properties.Settings.Default.ServiceUrl) + "?oauth_token=" + this.authToken;
 				}
@@ -269,9 +275,10 @@ namespace TORVETRO.Pochitter
 		{
 			//要求を行うための文字列作成
 			this.Token = token;
-			// Both fields are set before the request because RequestHttpOAuthSub signs with the
-			// instance fields. The exchange is therefore signed with the request token and the
-			// PIN.
+			this.TokenSecret = this.authTokenSecret;
+			// The fields are set before the request because RequestHttpOAuthSub signs with the
+			// instance fields. The exchange is therefore signed with the request token, its
+			// secret and the PIN.
 			this.Verifier = verifier;
 
 			// RequestHttpOAuthSub is called directly, so this exchange is tried once and any
@@ -355,9 +362,9 @@ namespace TORVETRO.Pochitter
 			if (method == EnumMethod.POST)
 			{
 				// For POST the body parameters are first moved into the query string, so they are
-				// part of the Uri given to GenerateSignature. Each value is URL-decoded, then
-				// re-encoded as UTF-8 with the base UrlEncode, so a value already encoded once,
-				// such as a%20b, is not encoded twice. Keys pass through unchanged.
+				// part of the Uri given to GenerateSignature. ParseQueryString URL-decodes each value
+				// once, then it is re-encoded as UTF-8 with the base UrlEncode, so a value already
+				// encoded once, such as a%20b, is not encoded twice. Keys pass through unchanged.
 				if (!String.IsNullOrEmpty(postData) && postData.Length > 0)
 				{
 					NameValueCollection qs = HttpUtility.ParseQueryString(postData);
@@ -368,7 +375,6 @@ namespace TORVETRO.Pochitter
 						{
 							postData += "&";
 						}
-						qs[key] = HttpUtility.UrlDecode(qs[key]);
 						qs[key] = UrlEncode(qs[key], System.Text.Encoding.UTF8);
 						postData += key + "=" + qs[key];
 					}
@@ -441,10 +447,10 @@ namespace TORVETRO.Pochitter
 			HttpWebRequest webRequest = WebRequest.Create(url) as HttpWebRequest;
 			//パラメータ指定
 			webRequest.Method = method.ToString();
-			// Any URL containing "stream", including the userstream host, gets an effectively
-			// unlimited timeout and Expect100Continue. Other requests use TimeoutTimeMs and skip
-			// the 100-continue round trip.
-			if (url.Contains("stream"))
+			// A streaming host (stream or userstream) gets an effectively unlimited timeout and
+			// Expect100Continue. Other requests use TimeoutTimeMs and skip the 100-continue round
+			// trip.
+			if (webRequest.RequestUri.Host.Contains("stream"))
 			{
 				webRequest.ServicePoint.Expect100Continue = true;
 				webRequest.Timeout = int.MaxValue;
@@ -469,7 +475,7 @@ namespace TORVETRO.Pochitter
 			}
 
 			//ストリーミング呼出の時はラインで返す
-			if (url.Contains("stream"))
+			if (webRequest.RequestUri.Host.Contains("stream"))
 			{
 				StreamReader responseReader = null;
 				responseReader = new StreamReader(webRequest.GetResponse().GetResponseStream());
@@ -638,7 +644,7 @@ namespace TORVETRO.Pochitter
 		/// <returns></returns>
 		public string TwitterStartStreaming()
 		{
-			// The stream URL makes RequestHttp keep the open reader in TwitterStream and return
+			// The stream host makes RequestHttp keep the open reader in TwitterStream and return
 			// "ok". This must run before TwitterGetStreamingLine.
 			string res = this.RequestHttpOAuth(EnumMethod.POST, ConstUrlStreamingSample, null);
 			return res;

@@ -223,10 +223,12 @@ namespace TORVETRO.Pochitter
             if (string.IsNullOrEmpty(str)) return "";
 
             // Control characters become visible escape sequences, e.g. a line break becomes
-            // backslash-n, which keeps each record on one line.
+            // backslash-n, which keeps each record on one line. A double quote is doubled so that
+            // it stays inside the quoted field.
             str = str.Replace("\r", "\\r")
                 .Replace("\n", "\\n")
-                .Replace("\t", "\\t");
+                .Replace("\t", "\\t")
+                .Replace("\"", "\"\"");
 
             return str;
         }

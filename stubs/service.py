@@ -28,7 +28,7 @@ follows = set(tuple(f) for f in data["follows"])
 statuses = {name: [] for name in users}
 for name, text, created in data["statuses"]:
     statuses[name].append({"text": text, "source": "web", "created_at": created})
-request_tokens = {}  # token -> {"user": name or None, "pin": str or None}
+request_tokens = {}  # token -> {"secret": str, "user": name or None, "pin": str or None}
 access_tokens = {}   # token -> (secret, name)
 calls = {}           # resource -> calls made since the start (one window: the stand-in lives shortly)
 started = int(time.time())
@@ -95,6 +95,7 @@ class Handler(BaseHTTPRequestHandler):
         if path == "/oauth/access_token":
             if token not in request_tokens:
                 return self.error(401, "Unknown request token") or False
+            secret = request_tokens[token]["secret"]
         elif path != "/oauth/request_token":
             if token not in access_tokens:
                 return self.error(401, "Invalid or expired token") or False
@@ -117,16 +118,17 @@ class Handler(BaseHTTPRequestHandler):
         if name not in users:
             links = "".join('<li><a href="?oauth_token=%s&amp;user=%s">%s</a></li>' % (token, n, n) for n in users)
             return self.send(200, "<html><body><p>Sign in as:</p><ul>%s</ul></body></html>" % links, "text/html; charset=utf-8")
-        request_tokens[token] = {"user": name, "pin": "%07d" % random.randrange(10 ** 7)}
+        request_tokens[token].update(user=name, pin="%07d" % random.randrange(10 ** 7))
         page = "<html><body><p>Signed in as %s. PIN:</p><code>%s</code></body></html>" % (name, request_tokens[token]["pin"])
         self.send(200, page, "text/html; charset=utf-8")
 
     def call(self, path, p, viewer, host):
         if path == "/oauth/request_token":
             token = secrets.token_hex(16)
-            request_tokens[token] = {"user": None, "pin": None}
+            request_tokens[token] = {"secret": secrets.token_hex(20), "user": None, "pin": None}
             print("authorize: http://%s/oauth/authorize?oauth_token=%s" % (host, token), flush=True)
-            return self.send(200, "oauth_token=%s&oauth_token_secret=&oauth_callback_confirmed=true" % token, "text/plain")
+            return self.send(200, "oauth_token=%s&oauth_token_secret=%s&oauth_callback_confirmed=true"
+                             % (token, request_tokens[token]["secret"]), "text/plain")
         if path == "/oauth/access_token":
             pending = request_tokens[p["oauth_token"]]
             if pending["pin"] is None or p.get("oauth_verifier") != pending["pin"]:

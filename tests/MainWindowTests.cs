@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -105,12 +106,16 @@ namespace Pochitter.Tests
             using (World world = new World())
             {
                 FormMain form = world.StartMain("alice");
+                // An icon with no address and one that fails to download do not stop the others.
+                List<ListViewItem> queue = World.Get<List<ListViewItem>>(form, "lvis");
+                ((TwUserInfo)queue.Single(i => i.Text == "carol").Tag).ImageUrl = "";
+                ((TwUserInfo)queue.Single(i => i.Text == "dave").Tag).ImageUrl = world.ServiceUrl + "/missing.png";
                 Select(form, "bob");
                 Assert.Equal("@bob", World.Get<Label>(form, "labelSelName").Text);
                 Assert.Equal("(none)", World.Get<LinkLabel>(form, "linkLabelUrl").Text);
                 World.Pump(() => World.Get<PictureBox>(form, "pictureBoxIcon").Image != null);
                 World.Pump(() => !World.Get<ToolStripStatusLabel>(form, "toolStripStatusLabelIconLoading").Visible);
-                Assert.Equal(6, Directory.GetFiles("iconCache", "*.png").Length);
+                Assert.Equal(4, Directory.GetFiles("iconCache", "*.png").Length);
 
                 World.AnswerMessageBox(DialogResult.OK);
                 World.Click(form, "toolStripMenuItemClearIconCache");
@@ -189,7 +194,7 @@ namespace Pochitter.Tests
                     tweet.TextMessage = new string('a', 141);
                     okPast140 = World.Get<Button>(tweet, "buttonOk").Enabled;
                     counter = World.Get<Label>(tweet, "label1").Text;
-                    tweet.TextMessage = "Tea & 50% off=ok ☆";
+                    tweet.TextMessage = "Tea & 50% off=ok 1+1 %41 ☆";
                     World.Get<Button>(tweet, "buttonOk").PerformClick();
                 });
                 World.Click(form, "toolStripButtonTweet");
@@ -197,8 +202,17 @@ namespace Pochitter.Tests
                 Assert.Equal("@alice following 3, followers 4, mutual 2", prefilled);
                 Assert.False(okPast140);
                 Assert.Equal("-1", counter);
-                Assert.Contains("\"text\": \"Tea & 50% off=ok ☆\"", World.SignIn("alice").TwitterUserTimelineLatest200("alice"));
+                Assert.Contains("\"text\": \"Tea & 50% off=ok 1+1 %41 ☆\"", World.SignIn("alice").TwitterUserTimelineLatest200("alice"));
             }
+        }
+
+        [Fact]
+        public void SorterPutsNegativeNumbersAndDatesBeforeBlankCells()
+        {
+            ListViewItemSorter sorter = new ListViewItemSorter(0, SortOrder.Ascending, ListViewItemSorter.EnumComparerMode.Integer);
+            Assert.True(sorter.Compare(new ListViewItem("-5"), new ListViewItem("")) < 0);
+            sorter.Mode = ListViewItemSorter.EnumComparerMode.DateTime;
+            Assert.True(sorter.Compare(new ListViewItem("2025-12-01"), new ListViewItem("")) < 0);
         }
 
         [Fact]
@@ -214,6 +228,7 @@ namespace Pochitter.Tests
                 Assert.Equal(TwUserInfo.GetCsvHeader(false), csv[0]);
                 Assert.Equal(6, csv.Length);
                 Assert.Contains(csv, l => l.StartsWith("EachFollow,\"bob\",\"Bob\",True,True,2,2,1,2009-01-05,\"Builder\","));
+                Assert.Contains(csv, l => l.Contains(",2010-03-12,\"Photos, \"\"mostly\"\"\","));
                 Assert.Contains(File.ReadAllLines("users.tsv"), l => l.StartsWith("FollowingOnly\t\"carol\"\t"));
 
                 string limits = null;
@@ -223,6 +238,7 @@ namespace Pochitter.Tests
 
                 World.Click(form, "toolStripButton1");
                 Assert.Contains("Reading in the park", File.ReadAllText("tl.xml"));
+                Assert.Contains("On air at nine", core.GetUserTimelineLatest200("streamer"));
 
                 string about = null;
                 World.OnDialog(f => f is FormAbout, f => { about = f.Controls[0].Text; f.Close(); });

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using TORVETRO.Pochitter;
@@ -34,6 +35,8 @@ namespace Pochitter.Tests
                 Assert.Equal("nobody", saved.AutoLogin);
                 Assert.Equal(new[] { 123 }.Concat(config.ColumnWidths.Skip(1)), saved.ColumnWidths);
                 Assert.True(saved.EnableIconLoad);
+                // A new file goes beside the program while its folder can be written.
+                Assert.Equal(Path.Combine(FileUtility.GetApplicationExecutingPath(), "new.dat"), FileUtility.GetApplicationExecutingPath("new.dat"));
             }
         }
     }

@@ -25,7 +25,7 @@ namespace TORVETRO.Controls
         public Bitmap CurrentImage
         {
             get { return currentImage; }
-            set { currentImage = value; }
+            set { currentImage = value; this.Invalidate(); }
         }
         [Browsable(false)]
         [EditorBrowsable(EditorBrowsableState.Never)]
