@@ -123,7 +123,7 @@ namespace TORVETRO.Pochitter
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
-			this.Shown += new System.EventHandler(this.FormLogin_Shown);
+			this.Shown += new System.EventHandler(this.FormTweet_Shown);
 			this.imageContainer2.ResumeLayout(false);
 			this.imageContainer1.ResumeLayout(false);
 			this.imageContainer1.PerformLayout();

@@ -30,7 +30,7 @@ namespace TORVETRO.Pochitter
 			}
 		}
 
-		private void FormLogin_Shown(object sender, EventArgs e)
+		private void FormTweet_Shown(object sender, EventArgs e)
 		{
 		}
 
