@@ -90,7 +90,7 @@ namespace TORVETRO.Pochitter
             resources.ApplyResources(this.buttonCancel, "buttonCancel");
             this.buttonCancel.Name = "buttonCancel";
             this.buttonCancel.UseVisualStyleBackColor = true;
-            this.buttonCancel.Click += new System.EventHandler(this.buttonOk_Click);
+            this.buttonCancel.Click += new System.EventHandler(this.button_Click);
             // 
             // panel3
             // 
@@ -129,14 +129,14 @@ namespace TORVETRO.Pochitter
             resources.ApplyResources(this.buttonOk, "buttonOk");
             this.buttonOk.Name = "buttonOk";
             this.buttonOk.UseVisualStyleBackColor = true;
-            this.buttonOk.Click += new System.EventHandler(this.buttonOk_Click);
+            this.buttonOk.Click += new System.EventHandler(this.button_Click);
             // 
             // buttonOpenByBrowser
             // 
             resources.ApplyResources(this.buttonOpenByBrowser, "buttonOpenByBrowser");
             this.buttonOpenByBrowser.Name = "buttonOpenByBrowser";
             this.buttonOpenByBrowser.UseVisualStyleBackColor = true;
-            this.buttonOpenByBrowser.Click += new System.EventHandler(this.buttonOk_Click);
+            this.buttonOpenByBrowser.Click += new System.EventHandler(this.button_Click);
             // 
             // FormAuthorize
             // 

@@ -49,7 +49,7 @@ namespace TORVETRO.Pochitter
         }
 
 
-        private void buttonOk_Click(object sender, EventArgs e)
+        private void button_Click(object sender, EventArgs e)
         {
             if (sender == buttonOk)
             {
