@@ -1070,7 +1070,7 @@ namespace TORVETRO.Pochitter {
 
 			twCore = new TwCore();
 			twCore.VerifyEnd += new TwCore.VerifyEndEventHandler(this.twCore_EndVerify);
-			twCore.LoadEnd += new TwCore.LoadEndEventHandler(this.twUtil_LoadUpdate);
+			twCore.LoadEnd += new TwCore.LoadEndEventHandler(this.twCore_LoadEnd);
 
 			TwPochitterInfo pochitterInfo;
 			pochitterInfo = TwPochitterInfo.LoadUserInfoFile(form1.SelectUser);
@@ -1162,7 +1162,7 @@ namespace TORVETRO.Pochitter {
 				}
 				
 				imageListIcons.Images.Clear();
-				this.imageListIcons.Images.Add(imageList.Images[3]);
+				this.imageListIcons.Images.Add(imageList.Images[(int)EnumIconType.Free]);
 					
 				Hashtable tableFollowInfo = null;
 				if (IsLoginUserLogin()) {
@@ -1322,7 +1322,7 @@ namespace TORVETRO.Pochitter {
 			}
 		}
 		
-		private void twUtil_LoadUpdate(object sender, TwCore.LoadUpdateEventArgs e) {
+		private void twCore_LoadEnd(object sender, TwCore.LoadUpdateEventArgs e) {
 			if (e.IsFinish) {
 				isFinish = true;
 			}
