@@ -144,15 +144,7 @@ namespace TORVETRO.Pochitter
 				baseDirectoryPath = baseDirectoryPath + "\\";
 			}
 
-			Uri baseUri = null;
-			try
-			{
-				baseUri = new Uri(baseDirectoryPath);
-			}
-			catch (Exception)
-			{
-				throw;
-			}
+			Uri baseUri = new Uri(baseDirectoryPath);
 
 			Uri uri = new Uri(baseUri, fileRelativePath);
 			// LocalPath turns the resolved file URI back into a local Windows path.

@@ -1754,8 +1754,6 @@ namespace TORVETRO.Pochitter {
 				}
 				lvis.Remove(lvi);
 				this.loadStat = EnumIconLoadStat.Ready;
-				timerIconLoad.Enabled = true;
-				return;
 			}
 			timerIconLoad.Enabled = true;
 		}
